@@ -273,7 +273,7 @@ namespace DiskSpaceViewer
 			// "Windows".
 			if (DirURL.EndsWith("\\"))
 				DirURL = DirURL.Substring(0, DirURL.Length - 1);
-			string[] arrNames = DirURL.Split('\\');
+			string[] arrNames = DirURL.Split('\\', System.IO.Path.DirectorySeparatorChar);
 			return arrNames[arrNames.Length - 1];
 		}
 

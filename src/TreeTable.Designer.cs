@@ -49,6 +49,7 @@ namespace DiskSpaceViewer
             this.lvHeader.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.lvHeader.Location = new System.Drawing.Point(0, 0);
             this.lvHeader.Name = "lvHeader";
+            this.lvHeader.Scrollable = false;
             this.lvHeader.Size = new System.Drawing.Size(640, 20);
             this.lvHeader.TabIndex = 1;
             this.lvHeader.UseCompatibleStateImageBehavior = false;

@@ -400,9 +400,8 @@ namespace DiskSpaceViewer
                 if (DInfo.Parent != null)
                 {
                     // Measures the largest sibling's value so siblings share a box width; with far
-                    // alignment their numbers line up on the right edge. The integer division here
-                    // drops the fraction.
-                    Rect2 = new RectangleF(new Point(X1 + 4, e.Bounds.Top), e.Graphics.MeasureString(string.Format("{0:0.0}", (DInfo.Parent.LargestSizeChild.RecursiveSize / 1048576L)), DrawFont));
+                    // alignment their numbers line up on the right edge.
+                    Rect2 = new RectangleF(new Point(X1 + 4, e.Bounds.Top), e.Graphics.MeasureString(string.Format("{0:0.0}", (DInfo.Parent.LargestSizeChild.RecursiveSize / (1024f * 1024f))), DrawFont));
                 }
                 else
                 {

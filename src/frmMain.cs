@@ -41,7 +41,7 @@ namespace DiskSpaceViewer
 		private void frmMain_Load(System.Object sender, System.EventArgs e)
 		{
 			// Setup the tree view
-			m_Worker = new Worker(treeTable1, "C:\\");
+			m_Worker = new Worker(treeTable1, Environment.GetCommandLineArgs().Length > 1 ? Environment.GetCommandLineArgs()[1] : "C:\\");
 			treeTable1.RemoveAll();
 			treeTable1.AddRootNode(m_Worker.RootDirectoryInfo);
 			m_Worker.ScanRootDirectories();
