@@ -91,24 +91,26 @@ namespace DiskSpaceViewer
 
 		protected long CalculateRecursiveSize()
 		{
-			// The lock object is new on every call, so this lock never excludes another thread.
-			object gate = new object();
-
 			// Starts from this directory's own file size and adds each child's total; while not
 			// READY, each child recomputes its own total, so the walk covers the whole subtree.
-			m_RecursiveSize = m_Size;
-			lock (gate)
+			// The child dictionary is locked, as the scan thread adds to it while the UI thread
+			// reads the totals.
+			lock (m_Children) {
+				m_RecursiveSize = m_Size;
 				foreach (System.Collections.Generic.KeyValuePair<string, DirectoryInfo> DI in m_Children)
 					m_RecursiveSize += DI.Value.RecursiveSize;
-			return m_RecursiveSize;
+				return m_RecursiveSize;
+			}
 		}
 
 		protected long CalculateRecursiveSubdirectoryCount()
 		{
-			m_RecursiveSubdirectoryCount = m_SubdirectoryCount;
-			foreach (System.Collections.Generic.KeyValuePair<string, DirectoryInfo> DI in m_Children)
-				m_RecursiveSubdirectoryCount += DI.Value.RecursiveSubdirectoryCount;
-			return m_RecursiveSubdirectoryCount;
+			lock (m_Children) {
+				m_RecursiveSubdirectoryCount = m_SubdirectoryCount;
+				foreach (System.Collections.Generic.KeyValuePair<string, DirectoryInfo> DI in m_Children)
+					m_RecursiveSubdirectoryCount += DI.Value.RecursiveSubdirectoryCount;
+				return m_RecursiveSubdirectoryCount;
+			}
 		}
 
 		/// <summary>
@@ -117,31 +119,35 @@ namespace DiskSpaceViewer
 		/// </summary>
 		protected DirectoryInfo CalculateLargestSizeChild()
 		{
-			foreach (System.Collections.Generic.KeyValuePair<string, DirectoryInfo> DI in m_Children) {
-				if (m_LargestSizeChild == null)
-					m_LargestSizeChild = DI.Value;
-				if (DI.Value.RecursiveSize > m_LargestSizeChild.RecursiveSize)
-					m_LargestSizeChild = DI.Value;
+			lock (m_Children) {
+				foreach (System.Collections.Generic.KeyValuePair<string, DirectoryInfo> DI in m_Children) {
+					if (m_LargestSizeChild == null)
+						m_LargestSizeChild = DI.Value;
+					if (DI.Value.RecursiveSize > m_LargestSizeChild.RecursiveSize)
+						m_LargestSizeChild = DI.Value;
+				}
+				return m_LargestSizeChild;
 			}
-			return m_LargestSizeChild;
 		}
 
 		protected DirectoryInfo CalculateLargestSubdirectoryCountChild()
 		{
-			foreach (System.Collections.Generic.KeyValuePair<string, DirectoryInfo> DI in m_Children) {
-				if (m_LargestSubdirectoryCountChild == null)
-					m_LargestSubdirectoryCountChild = DI.Value;
-				if (DI.Value.RecursiveSubdirectoryCount > m_LargestSubdirectoryCountChild.RecursiveSubdirectoryCount)
-					m_LargestSubdirectoryCountChild = DI.Value;
+			lock (m_Children) {
+				foreach (System.Collections.Generic.KeyValuePair<string, DirectoryInfo> DI in m_Children) {
+					if (m_LargestSubdirectoryCountChild == null)
+						m_LargestSubdirectoryCountChild = DI.Value;
+					if (DI.Value.RecursiveSubdirectoryCount > m_LargestSubdirectoryCountChild.RecursiveSubdirectoryCount)
+						m_LargestSubdirectoryCountChild = DI.Value;
+				}
+				return m_LargestSubdirectoryCountChild;
 			}
-			return m_LargestSubdirectoryCountChild;
 		}
 
 
 		public List<DirectoryInfo> Children
 		{
 			// Returns a copy, so callers can enumerate without holding the child dictionary.
-			get { return new List<DirectoryInfo>(m_Children.Values); }
+			get { lock (m_Children) return new List<DirectoryInfo>(m_Children.Values); }
 		}
 
 		public bool ChildrenChanged
@@ -254,7 +260,8 @@ namespace DiskSpaceViewer
 			
 			DirectoryInfo createdInfo = new DirectoryInfo(DirURL);
 			createdInfo.Parent = this;
-			m_Children.Add(createdInfo.DirectoryURL, createdInfo);
+			lock (m_Children)
+				m_Children.Add(createdInfo.DirectoryURL, createdInfo);
 			// Set only when a new child is created; readers clear it through the setter.
 			m_ChildrenChanged = true;
 

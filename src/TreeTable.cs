@@ -30,6 +30,7 @@ namespace DiskSpaceViewer
         private int m_LastToolTipColumn;
         private Rectangle m_LastToolTipRect;
         private TreeNode m_LastToolTipTreeNode;
+        private string m_LastToolTipText;
         private string m_ToolTipText;
         private TreeSorter m_TreeSorter;
 
@@ -130,6 +131,7 @@ namespace DiskSpaceViewer
                     G.DrawLine(LinePen, Rect.Left + (Num - 2) * TreeLineLength, Rect.Top, Rect.Left + (Num - 2) * TreeLineLength, Rect.Top - MidY + Rect.Top);
                 }
                 G.DrawLine(LinePen, Rect.Left + (Num-2)*TreeLineLength+1, MidY, Rect.Left + (Num-1)*TreeLineLength, MidY);
+                LinePen.Dispose();
             }
             catch (NullReferenceException) { }
         }
@@ -268,6 +270,7 @@ namespace DiskSpaceViewer
             // Bounds with a negative left edge are not drawn here and are skipped.
             if (Rect.Left < 0)
             {
+                SFormat.Dispose();
                 return;
             }
             DInfo = DirectoryInfoPool.GetDirectoryInfo(e.Node);
@@ -275,6 +278,7 @@ namespace DiskSpaceViewer
             // Alternating depth levels get slightly different grey backgrounds.
             if (DInfo.GetDirectoryLevel() % 2 == 1)
             {
+                BKGRBrush.Dispose();
                 BKGRBrush = new SolidBrush(Color.FromArgb(248, 248, 248));
             }
             switch (DInfo.State)
@@ -374,6 +378,7 @@ namespace DiskSpaceViewer
 
             if (e.Node.IsSelected)
             {
+                BKGRBrush.Dispose();
                 BKGRBrush = Brushes.LightBlue;
                 FGRBrush = Brushes.White;
             }
@@ -435,12 +440,24 @@ namespace DiskSpaceViewer
                 DrawTreeLines(e.Graphics, new Rectangle(XOffset, e.Bounds.Top, e.Bounds.Width, e.Bounds.Height), e.Node);
                 e.Graphics.DrawString(SDCString, DrawFont, NFGRBrush, Rect2, SFormat);
             }
+            // Only what this method created is disposed; the selected row's brush and the tree's
+            // font are shared.
+            SFormat.Dispose();
+            if (!e.Node.IsSelected)
+            {
+                BKGRBrush.Dispose();
+            }
+            if (DrawFont != tree.Font)
+            {
+                DrawFont.Dispose();
+            }
         }
 
         private void tree_MouseLeave(object sender, EventArgs e)
         {
             timerTooltip.Stop();
             tooltip.Active = false;
+            m_LastToolTipText = null;
         }
 
         private void tree_MouseMove(object sender, MouseEventArgs e)
@@ -458,6 +475,7 @@ namespace DiskSpaceViewer
             if (HoverNode == null)
             {
                 tooltip.Active = false;
+                m_LastToolTipText = null;
                 return;
             }
 
@@ -506,11 +524,12 @@ namespace DiskSpaceViewer
                 Column = 2;
             }
 
-            // The hover delay restarts only when the node, column or text changes, so a steady
-            // hover shows the tooltip once.
-            if (m_LastToolTipTreeNode != HoverNode || tooltip.GetToolTip(tree) != m_ToolTipText || Column != m_LastToolTipColumn)
+            // The hover delay restarts only when the node, column or text changes, or the pointer
+            // left the rows, so a steady hover shows the tooltip once.
+            if (m_LastToolTipTreeNode != HoverNode || m_LastToolTipText != m_ToolTipText || Column != m_LastToolTipColumn)
             {
                 m_LastToolTipColumn   = Column;
+                m_LastToolTipText     = m_ToolTipText;
                 m_LastToolTipTreeNode = HoverNode;
                 tooltip.Active        = false;
                 m_LastToolTipRect.X   = e.X;

@@ -88,6 +88,10 @@ namespace DiskSpaceViewer
             {
                 Subdirs = new string[0];
             }
+            catch (IOException)
+            {
+                Subdirs = new string[0];
+            }
             DI.SubdirectoryCount = Subdirs.Length;
             for (int Index = 0; Index < Subdirs.Length; Index++)
             {
@@ -108,11 +112,25 @@ namespace DiskSpaceViewer
             {
                 Files = new string[0];
             }
+            catch (IOException)
+            {
+                Files = new string[0];
+            }
             long CumulatedFileSizes = 0;
             for (int Index = 0; Index < Files.Length; Index++)
             {
-                FileInfo FInfo = new FileInfo(Files[Index]);
-                CumulatedFileSizes += FInfo.Length;
+                // A file that is gone, unreadable or whose path is too long is left out of the sum.
+                try
+                {
+                    FileInfo FInfo = new FileInfo(Files[Index]);
+                    CumulatedFileSizes += FInfo.Length;
+                }
+                catch (UnauthorizedAccessException)
+                {
+                }
+                catch (IOException)
+                {
+                }
             }
             // A folder without subfolders holds its file sizes itself; otherwise they go into a
             // separate "[Files]" child, so the rows under a folder account for its whole size.

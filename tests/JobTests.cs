@@ -113,6 +113,53 @@ namespace DiskSpaceViewer.Tests
         }
 
         [Fact]
+        public void ScanGoesOnPastPathsTooLongToRead()
+        {
+            // x holds a file and a folder whose full paths pass the 4096-character limit once x
+            // is moved under a chain of long folder names.
+            string Chain = Path.Combine(m_Root, "chain", string.Join("/", Enumerable.Repeat(new string('d', 200), 19)));
+            Directory.CreateDirectory(Chain);
+            Directory.CreateDirectory(Path.Combine(m_Root, "x", new string('e', 250)));
+            File.WriteAllBytes(Path.Combine(m_Root, "x", new string('f', 250)), new byte[0]);
+            Directory.Move(Path.Combine(m_Root, "x"), Path.Combine(Chain, "x"));
+            try
+            {
+                Worker W = Start();
+                W.ScanDirectories();
+                Assert.Equal(DirectoryInfo.States.READY, W.RootDirectoryInfo.State);
+                Assert.Equal(1572864 + 100 + 3072 + 50, W.RootDirectoryInfo.RecursiveSize);
+            }
+            finally
+            {
+                Directory.Move(Path.Combine(Chain, "x"), Path.Combine(m_Root, "x"));
+            }
+        }
+
+        [Fact]
+        public void SizesReadWhileScanThreadAddsChildren()
+        {
+            DirectoryInfo Parent = new DirectoryInfo(m_Root);
+            Thread Adder = new Thread(() =>
+            {
+                for (int Index = 0; Index < 50000; Index++)
+                {
+                    Parent.AddChild(Path.Combine(m_Root, Index.ToString())).Size = 1;
+                }
+            });
+            Adder.Start();
+            while (Parent.Children.Count < 1000)
+            {
+            }
+            for (int Reads = 0; Reads < 200 && Adder.IsAlive; Reads++)
+            {
+                Assert.True(Parent.RecursiveSize <= Parent.Children.Count);
+                Assert.NotEqual(Parent, Parent.LargestSizeChild);
+            }
+            Adder.Join();
+            Assert.Equal(50000, Parent.RecursiveSize);
+        }
+
+        [Fact]
         public void ExpandShowsSubfoldersAndFiles()
         {
             Worker W = Start();
