@@ -389,13 +389,13 @@ namespace DiskSpaceViewer
 
             // The icon is drawn square, using the folder image's height for both sides and centred
             // vertically.
-            int h2 = pbxFolderImage.Image.Height;
+            int IconSize = pbxFolderImage.Image.Height;
 
             XOffset = 0;
             
             e.Graphics.FillRectangle(BKGRBrush, new Rectangle(XOffset + e.Bounds.Left, e.Bounds.Top, lvHeader.Columns[0].Width - (e.Bounds.Left - XOffset), e.Bounds.Height));
-            e.Graphics.DrawImage(Img, XOffset + e.Bounds.Left, e.Bounds.Top + (e.Bounds.Height - h2) / 2, h2, h2);
-            e.Graphics.DrawString(e.Node.Text, tree.Font, Brushes.Black, new Point(XOffset + e.Bounds.Left + h2 + 4, e.Bounds.Top));
+            e.Graphics.DrawImage(Img, XOffset + e.Bounds.Left, e.Bounds.Top + (e.Bounds.Height - IconSize) / 2, IconSize, IconSize);
+            e.Graphics.DrawString(e.Node.Text, tree.Font, Brushes.Black, new Point(XOffset + e.Bounds.Left + IconSize + 4, e.Bounds.Top));
             {
                 RectangleF Rect2;
                 XOffset += lvHeader.Columns[0].Width;
